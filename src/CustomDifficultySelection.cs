@@ -70,7 +70,7 @@ public class CustomDifficultySelection : MonoBehaviour {
         }
         else
         {
-            ApplicationController.loadLevel("preGame");
+            Application.LoadLevel("preGame");
         }
     }
 

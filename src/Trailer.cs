@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the truck's trailer.
+/// </summary>
+public class Trailer : MonoBehaviour {
+}
