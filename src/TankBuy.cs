@@ -10,10 +10,10 @@ public class TankBuy : MonoBehaviour
 		switch (truckSelected)
 		{
 		case Levels.TruckTypes.TRUCK_2:
-			CustomPaymentSystem.buyItem("truck_2_unlock", null);
+			CustomPaymentSystem.buyItem("truck_2_unlock", gameObject);
 			break;
 		case Levels.TruckTypes.TRUCK_3:
-			CustomPaymentSystem.buyItem("truck_3_unlock", null);
+			CustomPaymentSystem.buyItem("truck_3_unlock", gameObject);
 			break;
 		}
 	}

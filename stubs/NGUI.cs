@@ -29,20 +29,20 @@ public class UIProgressBar : MonoBehaviour {
 
 	public OnDragFinished onDragFinished;
 
-	private float current;
+	private float mValue;
 
 	public float value {
-		get { return current; }
-		set { current = Mathf.Clamp(value, 0f, 1f); }
+		get { return mValue; }
+		set { mValue = Mathf.Clamp(value, 0f, 1f); }
 	}
 }
 
 public class UIScrollBar : UIProgressBar {
-	private float size;
+	private float mSize;
 
 	public float barSize {
-		get { return size; }
-		set { size = Mathf.Clamp(value, 0f, 1f); }
+		get { return mSize; }
+		set { mSize = Mathf.Clamp(value, 0f, 1f); }
 	}
 }
 

@@ -91,12 +91,12 @@ namespace UnityEngine {
 		}
 
 		public T GetComponent<T>() where T : Component {
-			foreach (Component c in components) {
-				if (c is T) {
-					return (T)c;
-				}
-			}
-			return null;
+			T[] found = GetComponents<T>();
+			return found.Length > 0 ? found[0] : null;
+		}
+
+		public T[] GetComponents<T>() where T : Component {
+			return components.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray();
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component {
@@ -191,6 +191,14 @@ namespace UnityEngine {
 
 		public Quaternion rotation {
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+		}
+
+		public int childCount {
+			get { return children.Count; }
+		}
+
+		public Transform GetChild(int index) {
+			return children[index];
 		}
 
 		public void SetParent(Transform p) {
