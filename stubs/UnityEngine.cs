@@ -105,11 +105,7 @@ namespace UnityEngine {
 			List<T> found = new List<T>();
 			foreach (GameObject go in tree) {
 				if (go.activeInHierarchy) {
-					foreach (Component c in go.components) {
-						if (c is T) {
-							found.Add((T)c);
-						}
-					}
+					found.AddRange(go.GetComponents<T>());
 				}
 			}
 			return found.ToArray();
@@ -156,10 +152,6 @@ namespace UnityEngine {
 		public T[] GetComponentsInChildren<T>() where T : Component {
 			return gameObject.GetComponentsInChildren<T>();
 		}
-
-		public void SendMessage(string method) {
-			gameObject.SendMessage(method);
-		}
 	}
 
 	public class MonoBehaviour : Component {
@@ -186,7 +178,6 @@ namespace UnityEngine {
 
 		public Transform parent {
 			get { return parentTransform; }
-			set { SetParent(value); }
 		}
 
 		public Quaternion rotation {
@@ -452,8 +443,8 @@ namespace UnityEngine {
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		// One frame: Start where it is due, Update to the active behaviours, then each coroutine once.
-		public static void Frame(float deltaTime = 1f / 60f) {
-			Time.deltaTime = deltaTime;
+		public static void Frame() {
+			Time.deltaTime = 1f / 60f;
 			StartAll();
 			foreach (GameObject go in objects.ToArray()) {
 				foreach (Component c in go.components.ToArray()) {

@@ -132,6 +132,10 @@ public class LevelTests : Scene {
 		Assert.False(Shown("parkingBadge"));
 		Run("load preGame", "rotate Objective 0 180 0");
 		game = GameController.getInstance();
+		Park(30f, 6);
+		Assert.Equal("1999", Text("EndPanel", "precisionLabel"));
+		Run("load preGame");
+		game = GameController.getInstance();
 		Park(30f, 3);
 		Assert.Equal("0", Text("EndPanel", "precisionLabel"));
 	}
@@ -232,11 +236,11 @@ public class LevelTests : Scene {
 		FormRateLater later = new GameObject("Later").AddComponent<FormRateLater>();
 		FormRateSend send = new GameObject("Send").AddComponent<FormRateSend>();
 		later.popup = send.popup = popup;
-		later.SendMessage("OnClick");
+		later.gameObject.SendMessage("OnClick");
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.False(PlayerPrefs.HasKey("rated"));
 		popup.gameObject.SetActive(true);
-		send.SendMessage("OnClick");
+		send.gameObject.SendMessage("OnClick");
 		Assert.Contains("OpenURL https://form.example/rate", output.ToString());
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.True(PlayerPrefs.HasKey("rated"));
