@@ -86,7 +86,7 @@ public static class Host {
 		return go;
 	}
 
-	static GameObject Any(string name) {
+	public static GameObject Any(string name) {
 		foreach (GameObject go in Engine.objects) {
 			if (go.name == name) {
 				return go;

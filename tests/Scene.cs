@@ -41,7 +41,7 @@ public abstract class Scene : IDisposable {
 	}
 
 	protected static GameObject Obj(string name) {
-		return Engine.objects.Find(go => go.name == name);
+		return Host.Any(name);
 	}
 
 	protected static T Get<T>(string name) where T : Component {
