@@ -24,12 +24,11 @@ public class ControlsPanel : MonoBehaviour {
     static int controllerCounter = 0;
 
     void OnEnable() {
-        // Positions are indexed by counter: 0 LEFT, 1 RIGHT, 2 TILE, 3 WHEEL, so TILE sits at -900
-        // and WHEEL at -600.
+        // Positions are indexed by counter: 0 LEFT, 1 RIGHT, 2 TILE, 3 WHEEL, one step of 300 apart.
         controllsPositions[0] = 0;
         controllsPositions[1] = -300;
-        controllsPositions[3] = -600;
-        controllsPositions[2] = -900;
+        controllsPositions[2] = -600;
+        controllsPositions[3] = -900;
 
         Controllers.controllerTypes activeController = Controllers.getActiveController();
         Debug.Log(activeController);

@@ -211,12 +211,16 @@ public class MenuTests : Scene {
 
 	[Fact]
 	public void ControlsCarouselTurnsRoundAndStoresTheScheme() {
-		Run("click ControlsNext", "frames 120");
-		Assert.Equal(Controllers.controllerTypes.RIGHT, Controllers.getActiveController());
-		Assert.Equal(-300f, X("ControlsStrip"));
-		Run("click ControlsPrev", "click ControlsPrev", "frames 120");
+		Controllers.controllerTypes[] order = { Controllers.controllerTypes.RIGHT, Controllers.controllerTypes.TILE,
+			Controllers.controllerTypes.WHEEL, Controllers.controllerTypes.LEFT };
+		for (int step = 0; step < 4; step++) {
+			Run("click ControlsNext", "frames 120");
+			Assert.Equal(order[step], Controllers.getActiveController());
+			Assert.Equal(-300f * ((step + 1) % 4), X("ControlsStrip"));
+		}
+		Run("click ControlsPrev", "frames 120");
 		Assert.Equal(Controllers.controllerTypes.WHEEL, Controllers.getActiveController());
-		Assert.Equal(-600f, X("ControlsStrip"));
+		Assert.Equal(-900f, X("ControlsStrip"));
 	}
 
 	[Fact]
