@@ -235,10 +235,12 @@ public static class Scenes {
 
 		GameObject rate = Obj("Rate");
 		GameObject ratePopup = Obj("RatePopup", rate, false);
-		ItunesRatePopup itunes = Add<ItunesRatePopup>(ratePopup, p => p.url = "itms-apps://store.example/rate");
+		FormPopup form = Add<FormPopup>(ratePopup, p => p.url = "itms-apps://store.example/rate");
 		Add<Rate>(rate, r => r.popup = ratePopup);
-		Add<ItunesRateOk>(Obj("ItunesRateOk", ratePopup), b => b.popup = itunes);
-		Add<ItunesRateLater>(Obj("ItunesRateLater", ratePopup), b => b.popup = itunes);
+		Add<ItunesRateOk>(Obj("ItunesRateOk", ratePopup), b => b.popup = form);
+		Add<ItunesRateLater>(Obj("ItunesRateLater", ratePopup), b => b.popup = form);
+		Add<FormRateSend>(Obj("FormRateSend", ratePopup), b => b.popup = form);
+		Add<FormRateLater>(Obj("FormRateLater", ratePopup), b => b.popup = form);
 
 		Add<T>(endPanel);
 	}

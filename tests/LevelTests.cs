@@ -231,18 +231,16 @@ public class LevelTests : Scene {
 
 	[Fact]
 	public void FormPopupSendsOrAsksLater() {
-		FormPopup popup = new GameObject("FormPopup").AddComponent<FormPopup>();
-		popup.url = "https://form.example/rate";
-		FormRateLater later = new GameObject("Later").AddComponent<FormRateLater>();
-		FormRateSend send = new GameObject("Send").AddComponent<FormRateSend>();
-		later.popup = send.popup = popup;
-		later.gameObject.SendMessage("OnClick");
-		Assert.False(popup.gameObject.activeSelf);
+		PlayerPrefs.SetInt("rate_wins", 2);
+		Park(30f, 1);
+		Run("click FormRateLater");
+		Assert.False(Active("RatePopup"));
 		Assert.False(PlayerPrefs.HasKey("rated"));
-		popup.gameObject.SetActive(true);
-		send.gameObject.SendMessage("OnClick");
-		Assert.Contains("OpenURL https://form.example/rate", output.ToString());
-		Assert.False(popup.gameObject.activeSelf);
+		PlayerPrefs.SetInt("rate_wins", 5);
+		Rate.getInstance().checkRate();
+		Run("click FormRateSend");
+		Assert.Contains("OpenURL itms-apps://store.example/rate", output.ToString());
+		Assert.False(Active("RatePopup"));
 		Assert.True(PlayerPrefs.HasKey("rated"));
 	}
 }
