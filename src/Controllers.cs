@@ -130,7 +130,10 @@ public class Controllers : MonoBehaviour
 		{
 				isSteeringLeft = false;
 				StopCoroutine ("SteerLeft");
-				StartCoroutine ("SteerIdle");
+				// Centres only when the other side is not held, so the two ramps don't fight.
+				if (!isSteeringRight) {
+						StartCoroutine ("SteerIdle");
+				}
 				// The timer is reset so the next press ramps from the start again.
 				steeringLeftTime = 0;
 		}
@@ -150,7 +153,9 @@ public class Controllers : MonoBehaviour
 		{
 				isSteeringRight = false;
 				StopCoroutine ("SteerRight");
-				StartCoroutine ("SteerIdle");
+				if (!isSteeringLeft) {
+						StartCoroutine ("SteerIdle");
+				}
 				steeringRightTime = 0;
 		}
 

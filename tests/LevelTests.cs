@@ -43,6 +43,8 @@ public class LevelTests : Scene {
 		Run("release HandBrake");
 		Assert.False(car.handBrake);
 		Assert.False(Active("BrakeLight"));
+		Run("release Right", "press Left", "frames 30", "press Right", "release Left", "frames 120");
+		Assert.InRange(car.getSteerValue(), 0.99f, 1f);
 	}
 
 	[Fact]
