@@ -178,9 +178,9 @@ public class ConstructionEndPanel : MonoBehaviour
 						NGUITools.SetActive (parkingBg, false);
 				}
 		
-				// Compares the rounded-up time with the target, so a 60.2 s run misses a 60 s
-				// target.
-				if (timer <= targetTime) {
+				// A won run compares the rounded-up time with the target, so a 60.2 s run misses a
+				// 60 s target.
+				if (GameController.getInstance ().won && timer <= targetTime) {
 						speedBadge.GetComponent<UI2DSprite> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
 						timescoreScore.GetComponent<UILabel> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
 						speedLabel.GetComponent<UILabel> ().color = new Color (0.8784314f, 0.8666667f, 0.7529412f);

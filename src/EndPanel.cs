@@ -183,7 +183,7 @@ public class EndPanel : MonoBehaviour
 						}
 				}
 		
-				if (timer <= targetTime) {
+				if (GameController.getInstance ().won && timer <= targetTime) {
 						foreach (GameObject obj in speedBadge) {
 								NGUITools.SetActive (obj, true);
 						}

@@ -115,6 +115,7 @@ public class LevelTests : Scene {
 		Assert.False(game.won);
 		Assert.Equal("0", Text("EndPanel", "sumLabel"));
 		Assert.True(Shown("gameLostPanel"));
+		Assert.False(Shown("speedBadge") || Levels.getLevel().SpeedBadge);
 		Run("load preGame", "hit", "hit", "hit", "hit", "hit", "hit", "hit");
 		game = GameController.getInstance();
 		Park(100f, 1);
@@ -171,6 +172,12 @@ public class LevelTests : Scene {
 	public void ConstructionEndPanelScoresAWinAndALoss() {
 		Run("load Construction");
 		game = GameController.getInstance();
+		Park(30f, 0);
+		Assert.Equal("0", Text("EndPanel", "sumLabel"));
+		Assert.True(Shown("gameLostPanel") && Shown("skipLevel") && Shown("adButton"));
+		Assert.False(Shown("proBadge") || Shown("cleanBg") || Levels.getLevel().SpeedBadge);
+		Run("load Construction");
+		game = GameController.getInstance();
 		Park(30f, 6);
 		Assert.Equal("you have completed level 1", Text("EndPanel", "completedLevel"));
 		Assert.Equal("7332", Text("EndPanel", "sumLabel"));
@@ -178,12 +185,6 @@ public class LevelTests : Scene {
 		Assert.False(Shown("skipLevel"));
 		Assert.Equal(0.91764706f, Part("EndPanel", "speedBadge").GetComponent<UI2DSprite>().color.g);
 		Assert.True(Levels.getLevels()[1].Unlocked);
-		Run("load Construction");
-		game = GameController.getInstance();
-		Park(30f, 0);
-		Assert.Equal("0", Text("EndPanel", "sumLabel"));
-		Assert.True(Shown("gameLostPanel") && Shown("skipLevel") && Shown("adButton"));
-		Assert.False(Shown("proBadge") || Shown("cleanBg"));
 	}
 
 	[Fact]
