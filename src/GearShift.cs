@@ -25,6 +25,7 @@ public class GearShift : MonoBehaviour {
 
 		// Automatic reversing stays off only while the lever is shown; OnDisable turns it back on.
 		this.truckScript.autoReverse = false;
+		this.isForward = true;
 		this.ctrl.setDirection(true);
 	}
 
