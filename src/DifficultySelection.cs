@@ -71,14 +71,10 @@ public class DifficultySelection : CustomDifficultySelection
 			// difficulty.
 			Levels.init(Levels.getLevelType(), Levels.getTruck(), base.difficulty);
 			List<Levels.Level> levels = Levels.getLevels();
-			LevelSelection[] componentsInChildren = this.levelsPanel.GetComponentsInChildren<LevelSelection>();
-			int num = 0;
-			LevelSelection[] array = componentsInChildren;
-			foreach (LevelSelection levelSelection in array)
+			foreach (LevelSelection levelSelection in this.levelsPanel.GetComponentsInChildren<LevelSelection>())
 			{
 				// levelNumber is 1-based. A card number of 0, or one above the list count, throws.
 				levelSelection.setLevel(levels[levelSelection.levelNumber - 1]);
-				num++;
 			}
 		}
 		else
@@ -93,36 +89,32 @@ public class DifficultySelection : CustomDifficultySelection
 	/// </summary>
 	public void checkBackgrounds()
 	{
-		int num = 0;
+		int unlockedCount = 0;
 		switch (base.difficulty)
 		{
 		case Levels.Difficulty.CRASH_SAFE:
 			if (PlayerPrefs.HasKey("crash_safe_mode_unlocked"))
 			{
-				GameObject[] array = this.backgrounds;
-				foreach (GameObject gameObject in array)
+				foreach (GameObject background in this.backgrounds)
 				{
-					NGUITools.SetActive(gameObject, false);
+					NGUITools.SetActive(background, false);
 				}
-				GameObject[] array2 = this.visibleItems;
-				foreach (GameObject gameObject2 in array2)
+				foreach (GameObject item in this.visibleItems)
 				{
-					NGUITools.SetActive(gameObject2, true);
+					NGUITools.SetActive(item, true);
 				}
 			}
 			break;
 		case Levels.Difficulty.KIDS:
 			if (PlayerPrefs.HasKey("kids_mode_unlocked"))
 			{
-				GameObject[] array3 = this.backgrounds;
-				foreach (GameObject gameObject3 in array3)
+				foreach (GameObject background in this.backgrounds)
 				{
-					NGUITools.SetActive(gameObject3, false);
+					NGUITools.SetActive(background, false);
 				}
-				GameObject[] array4 = this.visibleItems;
-				foreach (GameObject gameObject4 in array4)
+				foreach (GameObject item in this.visibleItems)
 				{
-					NGUITools.SetActive(gameObject4, true);
+					NGUITools.SetActive(item, true);
 				}
 			}
 			break;
@@ -132,28 +124,24 @@ public class DifficultySelection : CustomDifficultySelection
 			if (PlayerPrefs.HasKey("extreme_mode_unlocked") || (Levels.getTruck() == Levels.TruckTypes.TRUCK_1 && PlayerPrefs.HasKey("truck1_extreme_unlocked")) || (Levels.getTruck() == Levels.TruckTypes.TRUCK_2 && PlayerPrefs.HasKey("truck_2_extreme_unlocked")) || (Levels.getTruck() == Levels.TruckTypes.TRUCK_3 && PlayerPrefs.HasKey("truck3_extreme_unlocked")))
 			{
 				Debug.Log("insideextreme" + Levels.getTruck());
-				GameObject[] array5 = this.backgrounds;
-				foreach (GameObject gameObject5 in array5)
+				foreach (GameObject background in this.backgrounds)
 				{
-					NGUITools.SetActive(gameObject5, false);
+					NGUITools.SetActive(background, false);
 				}
-				GameObject[] array6 = this.visibleItems;
-				foreach (GameObject gameObject6 in array6)
+				foreach (GameObject item in this.visibleItems)
 				{
-					NGUITools.SetActive(gameObject6, true);
+					NGUITools.SetActive(item, true);
 				}
 			}
 			else
 			{
-				GameObject[] array7 = this.backgrounds;
-				foreach (GameObject gameObject7 in array7)
+				foreach (GameObject background in this.backgrounds)
 				{
-					NGUITools.SetActive(gameObject7, true);
+					NGUITools.SetActive(background, true);
 				}
-				GameObject[] array8 = this.visibleItems;
-				foreach (GameObject gameObject8 in array8)
+				foreach (GameObject item in this.visibleItems)
 				{
-					NGUITools.SetActive(gameObject8, false);
+					NGUITools.SetActive(item, false);
 				}
 				// This changes the global difficulty and leaves it at RACING until the next
 				// setDifficulty call, including calls made from Start.
@@ -161,73 +149,61 @@ public class DifficultySelection : CustomDifficultySelection
 				this.levelsPanel.UpdateLevels();
 				Levels.init(Levels.getLevelType(), Levels.getTruck(), Levels.Difficulty.RACING);
 				List<Levels.Level> levels = Levels.getLevels();
-				LevelSelection[] componentsInChildren = this.levelsPanel.GetComponentsInChildren<LevelSelection>();
-				int num2 = 0;
-				LevelSelection[] array9 = componentsInChildren;
-				foreach (LevelSelection levelSelection in array9)
+				foreach (LevelSelection levelSelection in this.levelsPanel.GetComponentsInChildren<LevelSelection>())
 				{
 					levelSelection.setLevel(levels[levelSelection.levelNumber - 1]);
-					num2++;
 					// setLevel runs first and forces each group's card #1 unlocked, so that card
 					// is always counted here.
 					if (levels[levelSelection.levelNumber - 1].Unlocked)
 					{
-						num++;
+						unlockedCount++;
 					}
 				}
 				if (this.levelsCount != null)
 				{
 					// The minus one drops the always-unlocked first card. For example, cards 1 to
 					// 4 unlocked shows "3/8".
-					this.levelsCount.GetComponent<UILabel>().text = num - 1 + "/8";
+					this.levelsCount.GetComponent<UILabel>().text = unlockedCount - 1 + "/8";
 				}
 			}
 			break;
 		case Levels.Difficulty.RACING:
 			if (PlayerPrefs.HasKey("racing_mode_unlocked") || (Levels.getTruck() == Levels.TruckTypes.TRUCK_1 && PlayerPrefs.HasKey("truck1_racing_unlocked")) || (Levels.getTruck() == Levels.TruckTypes.TRUCK_2 && PlayerPrefs.HasKey("truck_2_racing_unlocked")) || (Levels.getTruck() == Levels.TruckTypes.TRUCK_3 && PlayerPrefs.HasKey("truck_3_racing_unlocked")))
 			{
-				GameObject[] array10 = this.backgrounds;
-				foreach (GameObject gameObject9 in array10)
+				foreach (GameObject background in this.backgrounds)
 				{
-					NGUITools.SetActive(gameObject9, false);
+					NGUITools.SetActive(background, false);
 				}
-				GameObject[] array11 = this.visibleItems;
-				foreach (GameObject gameObject10 in array11)
+				foreach (GameObject item in this.visibleItems)
 				{
-					NGUITools.SetActive(gameObject10, true);
+					NGUITools.SetActive(item, true);
 				}
 			}
 			else
 			{
-				GameObject[] array12 = this.backgrounds;
-				foreach (GameObject gameObject11 in array12)
+				foreach (GameObject background in this.backgrounds)
 				{
-					NGUITools.SetActive(gameObject11, true);
+					NGUITools.SetActive(background, true);
 				}
-				GameObject[] array13 = this.visibleItems;
-				foreach (GameObject gameObject12 in array13)
+				foreach (GameObject item in this.visibleItems)
 				{
-					NGUITools.SetActive(gameObject12, false);
+					NGUITools.SetActive(item, false);
 				}
 				Levels.setDifficulty(Levels.Difficulty.NORMAL);
 				this.levelsPanel.UpdateLevels();
 				Levels.init(Levels.getLevelType(), Levels.getTruck(), Levels.Difficulty.NORMAL);
 				List<Levels.Level> levels = Levels.getLevels();
-				LevelSelection[] componentsInChildren = this.levelsPanel.GetComponentsInChildren<LevelSelection>();
-				int num3 = 0;
-				LevelSelection[] array14 = componentsInChildren;
-				foreach (LevelSelection levelSelection2 in array14)
+				foreach (LevelSelection levelSelection in this.levelsPanel.GetComponentsInChildren<LevelSelection>())
 				{
-					levelSelection2.setLevel(levels[levelSelection2.levelNumber - 1]);
-					num3++;
-					if (levels[levelSelection2.levelNumber - 1].Unlocked)
+					levelSelection.setLevel(levels[levelSelection.levelNumber - 1]);
+					if (levels[levelSelection.levelNumber - 1].Unlocked)
 					{
-						num++;
+						unlockedCount++;
 					}
 				}
 				if (this.levelsCount != null)
 				{
-					this.levelsCount.GetComponent<UILabel>().text = num - 1 + "/8";
+					this.levelsCount.GetComponent<UILabel>().text = unlockedCount - 1 + "/8";
 				}
 			}
 			break;
