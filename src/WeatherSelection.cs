@@ -13,20 +13,18 @@ public class WeatherSelection : CustomWeatherSelection
 		case Levels.LevelTypes.RAIN:
 			if (PlayerPrefs.HasKey("rain_unlocked"))
 			{
-				GameObject[] array = backgrounds;
-				foreach (GameObject gameObject in array)
+				foreach (GameObject background in backgrounds)
 				{
-					NGUITools.SetActive(gameObject, false);
+					NGUITools.SetActive(background, false);
 				}
 				NGUITools.SetActive(inactiveState, false);
 				NGUITools.SetActive(activeState, true);
 			}
 			else
 			{
-				GameObject[] array2 = backgrounds;
-				foreach (GameObject gameObject2 in array2)
+				foreach (GameObject background in backgrounds)
 				{
-					NGUITools.SetActive(gameObject2, true);
+					NGUITools.SetActive(background, true);
 				}
 				NGUITools.SetActive(inactiveState, true);
 				NGUITools.SetActive(activeState, false);
@@ -35,20 +33,18 @@ public class WeatherSelection : CustomWeatherSelection
 		case Levels.LevelTypes.SNOW:
 			if (PlayerPrefs.HasKey("snow_unlocked"))
 			{
-				GameObject[] array3 = backgrounds;
-				foreach (GameObject gameObject3 in array3)
+				foreach (GameObject background in backgrounds)
 				{
-					NGUITools.SetActive(gameObject3, false);
+					NGUITools.SetActive(background, false);
 				}
 				NGUITools.SetActive(inactiveState, false);
 				NGUITools.SetActive(activeState, true);
 			}
 			else
 			{
-				GameObject[] array4 = backgrounds;
-				foreach (GameObject gameObject4 in array4)
+				foreach (GameObject background in backgrounds)
 				{
-					NGUITools.SetActive(gameObject4, true);
+					NGUITools.SetActive(background, true);
 				}
 				NGUITools.SetActive(inactiveState, true);
 				NGUITools.SetActive(activeState, false);
@@ -68,10 +64,9 @@ public class WeatherSelection : CustomWeatherSelection
 		case Levels.LevelTypes.RAIN:
 			PlayerPrefs.SetInt("rain_unlocked", 1);
 			{
-				GameObject[] array4 = backgrounds;
-				foreach (GameObject gameObject3 in array4)
+				foreach (GameObject background in backgrounds)
 				{
-					NGUITools.SetActive(gameObject3, false);
+					NGUITools.SetActive(background, false);
 				}
 				NGUITools.SetActive(inactiveState, false);
 				NGUITools.SetActive(activeState, true);
@@ -80,10 +75,9 @@ public class WeatherSelection : CustomWeatherSelection
 		case Levels.LevelTypes.SNOW:
 			PlayerPrefs.SetInt("snow_unlocked", 1);
 			{
-				GameObject[] array2 = backgrounds;
-				foreach (GameObject gameObject2 in array2)
+				foreach (GameObject background in backgrounds)
 				{
-					NGUITools.SetActive(gameObject2, false);
+					NGUITools.SetActive(background, false);
 				}
 				NGUITools.SetActive(inactiveState, false);
 				NGUITools.SetActive(activeState, true);
@@ -100,16 +94,14 @@ public class WeatherSelection : CustomWeatherSelection
 		Levels.setLevelType(type);
 		Levels.init(type, Levels.getTruck(), Levels.getDifficulty());
 		System.Collections.Generic.List<Levels.Level> levels = Levels.getLevels();
+		int counter = 0;
 		// GameObject.Find only finds active objects, so this needs an active object named
 		// "LevelsPanel".
-		LevelSelection[] componentsInChildren = GameObject.Find("LevelsPanel").GetComponentsInChildren<LevelSelection>();
-		int num = 0;
-		LevelSelection[] array = componentsInChildren;
-		foreach (LevelSelection levelSelection in array)
+		foreach (LevelSelection levelSelection in GameObject.Find("LevelsPanel").GetComponentsInChildren<LevelSelection>())
 		{
 			// Cards are filled in child order, not by levelNumber. More cards than levels throws.
-			levelSelection.setLevel(levels[num]);
-			num++;
+			levelSelection.setLevel(levels[counter]);
+			counter++;
 		}
 		MenuController.getInstance().Show("LevelsPanel");
 	}
