@@ -21,9 +21,8 @@ public class CustomSettingsScroll : MonoBehaviour {
     public virtual void Start()
     {
         scroll = gameObject.GetComponent<UIScrollBar>();
-        UIProgressBar scrollChange = (UIProgressBar)scroll;
         // The value is saved only when a drag ends, not while dragging.
-        scrollChange.onDragFinished += OnChange;
+        scroll.onDragFinished += OnChange;
         switch (type)
         {
             case ScrollType.MUSIC:

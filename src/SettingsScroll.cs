@@ -10,8 +10,7 @@ public class SettingsScroll : CustomSettingsScroll
 	public override void Start()
 	{
 		scroll = base.gameObject.GetComponent<UIScrollBar>();
-		UIProgressBar progressBar = scroll;
-		progressBar.onDragFinished += OnChange;
+		scroll.onDragFinished += OnChange;
 		switch (type)
 		{
 		case ScrollType.MUSIC:
