@@ -138,7 +138,6 @@ public static class Scenes {
 		Add<ItunesStoreLabel>(Obj("GoogleStoreLabel", trucks));
 		Add<ItunesStoreLabel>(Obj("ItunesStoreLabel", trucks), s => s.type = ItunesStoreLabel.StoreType.ISTORE);
 		GameObject modes = Obj("Modes", trucks);
-		Add<UIPanel>(modes);
 		for (int i = 1; i <= 4; i++) {
 			Obj("Mode" + i, modes);
 		}

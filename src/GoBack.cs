@@ -12,7 +12,7 @@ public class GoBack : MonoBehaviour {
 
         if (springPanel != null)
         {
-            SpringPanel sp = SpringPanel.Begin(springPanel.gameObject, new Vector3(0f, 0f, 0f), 6f);
+            SpringPanel.Begin(springPanel.gameObject, new Vector3(0f, 0f, 0f), 6f);
             if (GameObject.Find("Page"))
             {
                 UI2DSprite[] images = GameObject.Find("Page").GetComponentsInChildren<UI2DSprite>();

@@ -12,7 +12,6 @@ public class ModeSlide : MonoBehaviour
 
 	private void OnClick()
 	{
-		UIPanel component = this.panel.GetComponent<UIPanel>();
 		if (this.rightArrow)
 		{
 			if (panel.transform.localPosition.x > -10f)

@@ -13,9 +13,6 @@ public class UI2DSprite : MonoBehaviour {
 	public Sprite sprite2D;
 }
 
-public class UIPanel : MonoBehaviour {
-}
-
 public static class NGUITools {
 	public static void SetActive(GameObject go, bool state) {
 		if (go != null) {
