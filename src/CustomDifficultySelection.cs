@@ -57,14 +57,14 @@ public class CustomDifficultySelection : MonoBehaviour {
             // Levels is set up again for the new difficulty before the buttons read it.
             Levels.init(Levels.getLevelType(), Levels.getTruck(), difficulty);
 
-            System.Collections.Generic.List<Levels.Level> levelCount = Levels.getLevels();
+            System.Collections.Generic.List<Levels.Level> levels = Levels.getLevels();
             LevelSelection[] buttons = GameObject.Find("LevelsPanel").GetComponentsInChildren<LevelSelection>();
             int counter = 0;
             // Buttons are matched to levels by their order among the children; more buttons than
             // levels throws an index error.
-            foreach (LevelSelection level in buttons)
+            foreach (LevelSelection button in buttons)
             {
-                level.setLevel(levelCount[counter]);
+                button.setLevel(levels[counter]);
                 counter++;
             }
         }

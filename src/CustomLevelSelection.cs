@@ -94,11 +94,11 @@ public class CustomLevelSelection : MonoBehaviour
 		LevelSelection[] levelsButtons = GameObject.Find("LevelTop").GetComponentsInChildren<LevelSelection>();
 		Debug.Log(levelsButtons.Length);
 
-		int i1 = 0;
-		foreach (LevelSelection levelLabel in levelsButtons)
+		int counter = 0;
+		foreach (LevelSelection button in levelsButtons)
 		{
-		    levelLabel.setLevel(lvls[i1]);
-            i1++;
+			button.setLevel(lvls[counter]);
+			counter++;
 		}
 		
 	}

@@ -93,13 +93,13 @@ public class CustomWeatherSelection : MonoBehaviour {
 
 
 
-        System.Collections.Generic.List<Levels.Level> levelCount = Levels.getLevels();
-        LevelSelection[] buttonsCount = GameObject.Find("LevelsPanel").GetComponentsInChildren<LevelSelection>();
+        System.Collections.Generic.List<Levels.Level> levels = Levels.getLevels();
+        LevelSelection[] levelButtons = GameObject.Find("LevelsPanel").GetComponentsInChildren<LevelSelection>();
         int counter = 0;
         // Levels are assigned by child order; more buttons than levels throws an index error.
-        foreach (LevelSelection level in buttonsCount)
+        foreach (LevelSelection button in levelButtons)
         {
-            level.setLevel(levelCount[counter]);
+            button.setLevel(levels[counter]);
             counter++;
         }
 

@@ -73,15 +73,13 @@ public class FreeRide : MonoBehaviour {
 
                 Levels.init(Levels.getLevelType(), Levels.getTruck(), Levels.Difficulty.EXTREME);
 
-                System.Collections.Generic.List<Levels.Level> levelCount = Levels.getLevels();
+                System.Collections.Generic.List<Levels.Level> levels = Levels.getLevels();
                 LevelSelection[] buttons = levelsPanel.GetComponentsInChildren<LevelSelection>();
-                int counter = 0;
-                foreach (LevelSelection level in buttons)
+                foreach (LevelSelection button in buttons)
                 {
                     // Level lookup uses levelNumber, which counts from 1, instead of child order.
-                    level.setLevel(levelCount[level.levelNumber - 1]);
-                    counter++;
-                    if (levelCount[level.levelNumber - 1].Unlocked)
+                    button.setLevel(levels[button.levelNumber - 1]);
+                    if (levels[button.levelNumber - 1].Unlocked)
                     {
                         unlockedLevel++;
                     }

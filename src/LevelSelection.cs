@@ -9,15 +9,15 @@ public class LevelSelection : CustomLevelSelection
 	public override void setLevel(Levels.Level level)
 	{
 		lvl = level;
-		int num = level.Number % 8;
-		if (num == 0)
+		int numberInGroup = level.Number % 8;
+		if (numberInGroup == 0)
 		{
-			num = 8;
+			numberInGroup = 8;
 		}
-		label.text = "#" + num.ToString();
+		label.text = "#" + numberInGroup.ToString();
 		// This changes the passed Level itself, so code reading Unlocked after this call sees the
 		// first card of each group as unlocked.
-		if (num == 1)
+		if (numberInGroup == 1)
 		{
 			level.Unlocked = true;
 		}
@@ -54,7 +54,7 @@ public class LevelSelection : CustomLevelSelection
 				NGUITools.SetActive(backgroundGold, true);
 				NGUITools.SetActive(backgroundLocked, false);
 				NGUITools.SetActive(lockSprite, false);
-				label.text = "#" + num.ToString();
+				label.text = "#" + numberInGroup.ToString();
 			}
 			else
 			{
@@ -62,7 +62,7 @@ public class LevelSelection : CustomLevelSelection
 				NGUITools.SetActive(backgroundGold, false);
 				NGUITools.SetActive(backgroundLocked, false);
 				NGUITools.SetActive(lockSprite, false);
-				label.text = "#" + num.ToString();
+				label.text = "#" + numberInGroup.ToString();
 			}
 			base.isLocked = false;
 		}
@@ -72,7 +72,7 @@ public class LevelSelection : CustomLevelSelection
 			NGUITools.SetActive(backgroundGold, false);
 			NGUITools.SetActive(backgroundLocked, true);
 			NGUITools.SetActive(lockSprite, true);
-			label.text = "#" + num.ToString();
+			label.text = "#" + numberInGroup.ToString();
 			NGUITools.SetActive(cleanBadge, false);
 			NGUITools.SetActive(parkingBadge, false);
 			NGUITools.SetActive(speedBadge, false);
