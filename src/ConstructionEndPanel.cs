@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Shows the end-of-level result for one set of labels: time, clean, precision and total scores,
@@ -143,22 +142,17 @@ public class ConstructionEndPanel : MonoBehaviour
 		
 				int numberOfBadges = 0;
 
-				Dictionary<string,string> dict = new Dictionary<string, string> ();
-				dict.Add ("Level", Levels.getLevel ().Number.ToString ());
-				dict.Add ("Time", timer.ToString ());
-		
-		
 				// A badge needs no fail points at all, since each one removes 300 points.
 				if (cleanPoints == 2000) {
 						cleanBadge.GetComponent<UI2DSprite> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
-						cleanScore.GetComponent<UILabel> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
+						cleanScore.color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
 						cleanLabel.GetComponent<UILabel> ().color = new Color (0.8784314f, 0.8666667f, 0.7529412f);
 						NGUITools.SetActive (cleanBg, true);
 						Levels.getLevel ().CleanBadge = true;
 						numberOfBadges++;
 				} else {
 						cleanBadge.GetComponent<UI2DSprite> ().color = new Color (0 / 255f, 10 / 255f, 0 / 255f, 88 / 255f);
-						cleanScore.GetComponent<UILabel> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
+						cleanScore.color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						cleanLabel.GetComponent<UILabel> ().color = new Color (0, 0, 0);
 						NGUITools.SetActive (cleanBg, false);
 				}
@@ -166,14 +160,14 @@ public class ConstructionEndPanel : MonoBehaviour
 				// Needs more than 80 percent of the precision maximum.
 				if (precisionPoints > 1600) {
 					parkingBadge.GetComponent<UI2DSprite> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
-						precisionScore.GetComponent<UILabel> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
+						precisionScore.color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
 					parkingLabel.GetComponent<UILabel> ().color = new Color (0.8784314f, 0.8666667f, 0.7529412f);
 						NGUITools.SetActive (parkingBg, true);
 						Levels.getLevel ().ParkingBadge = true;
 						numberOfBadges++;
 				} else {
 						parkingBadge.GetComponent<UI2DSprite> ().color = new Color (0 / 255f, 10 / 255f, 0 / 255f, 88 / 255f);
-						precisionScore.GetComponent<UILabel> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
+						precisionScore.color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						parkingLabel.GetComponent<UILabel> ().color = new Color (0, 0, 0);
 						NGUITools.SetActive (parkingBg, false);
 				}
@@ -182,14 +176,14 @@ public class ConstructionEndPanel : MonoBehaviour
 				// 60 s target.
 				if (GameController.getInstance ().won && timer <= targetTime) {
 						speedBadge.GetComponent<UI2DSprite> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
-						timescoreScore.GetComponent<UILabel> ().color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
+						timescoreScore.color = new Color (0.99607843f, 0.91764706f, 0.078431375f);
 						speedLabel.GetComponent<UILabel> ().color = new Color (0.8784314f, 0.8666667f, 0.7529412f);
 						NGUITools.SetActive (speedBg, true);
 						Levels.getLevel ().SpeedBadge = true;
 						numberOfBadges++;
 				} else {
 						speedBadge.GetComponent<UI2DSprite> ().color = new Color (0 / 255f, 10 / 255f, 0 / 255f, 88 / 255f);
-				timescoreScore.GetComponent<UILabel> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
+				timescoreScore.color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						speedLabel.GetComponent<UILabel> ().color = new Color (0, 0, 0);
 						NGUITools.SetActive (speedBg, false);
 				}
@@ -247,11 +241,11 @@ public class ConstructionEndPanel : MonoBehaviour
 						parkingBadge.GetComponent<UI2DSprite> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						speedBadge.GetComponent<UI2DSprite> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 
-						cleanScore.GetComponent<UILabel> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
+						cleanScore.color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						cleanLabel.GetComponent<UILabel> ().color = new Color (0f, 0f, 0f);
-						precisionScore.GetComponent<UILabel> ().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
+						precisionScore.color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						parkingLabel.GetComponent<UILabel> ().color = new Color (0, 0, 0);
-						timescoreScore.GetComponent<UILabel>().color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
+						timescoreScore.color = new Color (135 / 255f, 133 / 255f, 119 / 255f);
 						speedLabel.GetComponent<UILabel> ().color = new Color (0, 0, 0);
 				
 						timescoreScore.text = "0";

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Same scoring as the construction panel, but writes to arrays of labels and animates the score
@@ -154,11 +153,6 @@ public class EndPanel : MonoBehaviour
 
 				int numberOfBadges = 0;
 
-				Dictionary<string,string> dict = new Dictionary<string, string> ();
-				dict.Add ("Level", Levels.getLevel ().Number.ToString ());
-				dict.Add ("Time", timer.ToString ());
-		
-		
 				if (cleanPoints == 2000) {
 						foreach (GameObject obj in cleanBadge) {
 								NGUITools.SetActive (obj, true);
