@@ -304,7 +304,7 @@ public class Controllers : MonoBehaviour
 		
 		// Gives the screen-space fix for each orientation; any orientation not listed maps to
 		// identity.
-		if (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeLeft)
+		if (Screen.orientation == ScreenOrientation.LandscapeLeft)
 			return Quaternion.Euler(0, 0, -90);
 		
 		if (Screen.orientation == ScreenOrientation.LandscapeRight)
